@@ -1,0 +1,12 @@
+using UnityEngine;
+
+
+public class DestroyObjectsManager : MonoBehaviour
+{
+    public float timeLife;
+
+    void Update()
+    {
+        Destroy(gameObject, timeLife);
+    }
+}
