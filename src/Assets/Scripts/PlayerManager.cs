@@ -38,7 +38,7 @@ public class PlayerManager : MonoBehaviour {
 
     void Update()
     {
-        if(gameM.gameStates == GameManager.GameStates.StartGame)
+        if(gameM.gameStates == GameManager.GameStates.playing)
         {
             ThrowPlayer();
             FlipXSpritePlayer();
