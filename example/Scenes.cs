@@ -97,13 +97,13 @@ public static class Scenes
                 player.AddComponent<CircleCollider2D>().radius = 0.6f;
                 PlayerManager keeper = player.AddComponent<PlayerManager>();
                 keeper.speed = 3f;
-                keeper.forceThrow = 1.2f;
+                keeper.forceThrow = 3f;
                 keeper.timeToFinThrowAnim = 1f;
                 GameObject detector = Make("DetectorPerfect", player, false, 0.6f, 0f);
                 detector.AddComponent<DetectorPerfectManager>();
                 CircleCollider2D detectorCollider = detector.AddComponent<CircleCollider2D>();
                 detectorCollider.isTrigger = true;
-                detectorCollider.radius = 0.5f;
+                detectorCollider.radius = 0.4f;
                 foreach (string wall in new[] { "limitIzq", "limitDer" })
                 {
                     GameObject limit = Make(wall, null, true, wall == "limitIzq" ? -4.2f : 4.2f, 2f);

@@ -40,6 +40,7 @@ public class PlayerManager : MonoBehaviour {
     {
         if(gameM.gameStates == GameManager.GameStates.playing)
         {
+            MovePlayer();
             ThrowPlayer();
             FlipXSpritePlayer();
             StartGame();
