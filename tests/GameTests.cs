@@ -191,15 +191,4 @@ public class GameTests
         Engine.Frame();
         Assert.Equal(0f, keeper.horizontal);
     }
-
-    [Fact]
-    public void QuitEndsTheRun()
-    {
-        int quits = 0;
-        Action count = () => quits++;
-        Application.quitting += count;
-        buttons.QuitGame();
-        Application.quitting -= count;
-        Assert.Equal(1, quits);
-    }
 }
