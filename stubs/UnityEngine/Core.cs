@@ -31,7 +31,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t = 0f)
         {
-            GameObject target = obj as GameObject ?? ((Component)obj).gameObject;
+            GameObject target = (GameObject)obj;
             float at = Time.time + t;
             if (!Engine.destroys.TryGetValue(target, out float earlier) || at < earlier)
             {
