@@ -92,6 +92,10 @@ public class GameTests
             Assert.True(keeper.GetComponent<Animator>().GetBool("throw"));
             Assert.True(keeper.transform.GetChild(0).gameObject.activeSelf);
             Assert.True(keeper.GetComponent<SpriteRenderer>().flipX);
+            Engine.Run(0.9f);
+            Assert.True(keeper.transform.GetChild(0).gameObject.activeSelf);
+            Engine.Run(0.2f);
+            Assert.False(keeper.transform.GetChild(0).gameObject.activeSelf);
         });
         Assert.Equal(1, game.success);
         Assert.Equal(0, game.failures);

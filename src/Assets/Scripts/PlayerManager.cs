@@ -125,7 +125,6 @@ public class PlayerManager : MonoBehaviour {
         }
         throwPlayerL = false;
         throwPlayerR = false;
-        throwP = true;
     }
 
     public void DesactiveThrowAnim()
