@@ -29,7 +29,7 @@ public class BallManager : MonoBehaviour
     public bool gol;
     public bool inPlayer;
 
-    private bool targeTaked;
+    private bool targetTaked;
 
     void Start()
     {
@@ -68,12 +68,12 @@ public class BallManager : MonoBehaviour
     {
         if(shootBM.shootBall && !inPlayer && !gol)
         {
-            if(!targeTaked)
+            if(!targetTaked)
             {
                 randPosX = Random.Range(0, 5);
                 target = new Vector3(posXBall[randPosX], posY, posZ);
                 Instantiate(soundBall);
-                targeTaked = true;
+                targetTaked = true;
             }
             transform.position = Vector3.MoveTowards(transform.position, target, speed * Time.deltaTime);
         }
@@ -112,7 +112,7 @@ public class BallManager : MonoBehaviour
             {
                 shootBM.shootBall = false;
                 againPlayer = true;
-                targeTaked = false;
+                targetTaked = false;
                 gol = false;
                 coll.enabled = true;
                 inPlayer = false;

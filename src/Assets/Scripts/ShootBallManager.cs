@@ -13,7 +13,7 @@ public class ShootBallManager : MonoBehaviour
     public bool shoot;
     private bool soundCreated;
 
-    private bool firtShoot;
+    private bool firstShoot;
     private bool timeShootChanged;
 
     void Start()
@@ -28,7 +28,7 @@ public class ShootBallManager : MonoBehaviour
         {
             TimeThrowBall();
 
-            if(firtShoot && !timeShootChanged)
+            if(firstShoot && !timeShootChanged)
             {
                 timeToShootBall -= 2.0f;
                 initialTimeToSB = timeToShootBall;
@@ -54,7 +54,7 @@ public class ShootBallManager : MonoBehaviour
                 timeToShootBall = initialTimeToSB;
                 soundCreated = false;
                 shootBall = true;
-                firtShoot = true;
+                firstShoot = true;
                 shoot = true;
             }
         }
