@@ -16,7 +16,7 @@ public class HowToPlayManager : MonoBehaviour
     public int numBtnInfo;
 
     private bool panelHTPActive;
-    private bool loadHTP;
+    private bool returnMenu;
 
     void Start()
     {
@@ -99,7 +99,7 @@ public class HowToPlayManager : MonoBehaviour
 
     public void AnimHTPToMenu()
     {
-        if(loadHTP)
+        if(returnMenu)
         {
             if(!panelHTPActive)
             {
@@ -111,7 +111,7 @@ public class HowToPlayManager : MonoBehaviour
             if(timeToPanelHTP <= 0)
             {
                 PlayerPrefs.SetInt("panelMenuHTP", 1);
-                loadHTP = false;
+                returnMenu = false;
                 SceneManager.LoadScene(0);
             }
         }
@@ -137,6 +137,6 @@ public class HowToPlayManager : MonoBehaviour
 
     public void BtnReturn()
     {
-        loadHTP = true;
+        returnMenu = true;
     }
 }
